@@ -101,8 +101,8 @@ public class AHShootBall : MonoBehaviour
 	void ResetBall()
 	{
 		transform.rotation = initialPosition.rotation;
-		indexDistance = Random.Range(0,InitialPositions.Count-1);
-		indexAngle = Random.Range(0,InitialPositions[indexDistance].Count-1);
+		indexDistance = Random.Range(0,InitialPositions.Count);
+		indexAngle = Random.Range(0,InitialPositions[indexDistance].Count);
 		initialPosition = InitialPositions[indexDistance][indexAngle];
 		initialPositionTrigger.position = initialPosition.position;
 		transform.position = initialPosition.position;

@@ -9,7 +9,7 @@ public class AHShootWall : MonoBehaviour {
 
 	/// <summary>
 	/// This makes `difficulty` random draws, and repeated draws collapse, so fewer players can
-	/// show. Integer Random.Range excludes its upper bound, which gives indices 0..Length-2.
+	/// show. Integer Random.Range excludes its upper bound, so the draws give indices 0..Length-1.
 	/// </summary>
 	public void SetDifficulty(int difficulty)
 	{
@@ -17,7 +17,7 @@ public class AHShootWall : MonoBehaviour {
     	List<int> indexPlayers = new List<int>();
 		for(int i=0;i<nbPlayer;++i)
 		{
-			indexPlayers.Add(Random.Range(0,players.Length-1));
+			indexPlayers.Add(Random.Range(0,players.Length));
 		}
 
 	    for(int i=0;i<players.Length;++i)

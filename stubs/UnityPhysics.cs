@@ -140,48 +140,53 @@ namespace UnityEngine
 
 		static IEnumerable<Collider> Colliders() => Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Collider>()).Where(c => c.enabled).ToList();
 
-		/// <summary>One physics step: forces, motion, then the contacts that start, last or end.</summary>
+		/// <summary>
+		/// One physics step: forces, then motion in moves of at most half the radius, so that a fast
+		/// ball meets thin colliders; then the contacts that start, last or end.
+		/// </summary>
 		internal static void Step(float dt)
 		{
 			List<Rigidbody> bodies = Engine.objects.Where(o => o.activeInHierarchy).Select(o => o.rigidbody).Where(b => b != null).ToList();
-			foreach(Rigidbody b in bodies)
-			{
-				float r = (b.GetComponent<SphereCollider>()?.worldRadius ?? 0.5f);
-				b.velocity += (gravity + b.force / b.mass) * dt;
-				b.angularVelocity += b.torque / (0.4f * b.mass * r * r) * dt;
-				if(b.angularVelocity.magnitude > maxAngularVelocity)
-					b.angularVelocity = b.angularVelocity.normalized * maxAngularVelocity;
-				b.force = b.torque = Vector3.zero;
-				b.transform.position += b.velocity * dt;
-				float turn = b.angularVelocity.magnitude * dt * 180f / (float)Math.PI;
-				if(turn > 0)
-					b.transform.rotation = Quaternion.AngleAxis(turn, b.angularVelocity) * b.transform.rotation;
-			}
 			List<Collider> still = Colliders().Where(c => c.rigidbody == null).ToList();
 			var now = new HashSet<(SphereCollider, Collider)>();
 			foreach(Rigidbody b in bodies)
 			{
 				SphereCollider own = b.GetComponent<SphereCollider>();
-				if(own == null || !own.enabled)
-					continue;
-				foreach(Collider other in still)
+				float r = own?.worldRadius ?? 0.5f;
+				b.velocity += (gravity + b.force / b.mass) * dt;
+				b.angularVelocity += b.torque / (0.4f * b.mass * r * r) * dt;
+				if(b.angularVelocity.magnitude > maxAngularVelocity)
+					b.angularVelocity = b.angularVelocity.normalized * maxAngularVelocity;
+				b.force = b.torque = Vector3.zero;
+				float turn = b.angularVelocity.magnitude * dt * 180f / (float)Math.PI;
+				if(turn > 0)
+					b.transform.rotation = Quaternion.AngleAxis(turn, b.angularVelocity) * b.transform.rotation;
+				int moves = (int)Math.Ceiling(b.velocity.magnitude * dt / (0.5f * r)) + 1;
+				for(int m = 0; m < moves; m++)
 				{
-					if(!other.Touch(own.worldCenter, own.worldRadius, out Vector3 normal, out float depth))
+					b.transform.position += b.velocity * (dt / moves);
+					if(own == null || !own.enabled)
 						continue;
-					now.Add((own, other));
-					bool trigger = own.isTrigger || other.isTrigger;
-					if(!trigger)
+					foreach(Collider other in still)
 					{
-						b.transform.position += normal * Math.Max(depth, 0);
-						b.velocity -= normal * Math.Min(Vector3.Dot(b.velocity, normal), 0);
+						if(!other.Touch(own.worldCenter, r, out Vector3 normal, out float depth))
+							continue;
+						now.Add((own, other));
+						if(!own.isTrigger && !other.isTrigger)
+						{
+							b.transform.position += normal * Math.Max(depth, 0);
+							b.velocity -= normal * Math.Min(Vector3.Dot(b.velocity, normal), 0);
+						}
 					}
-					if(contacts.Contains((own, other)))
-						continue;
-					Engine.Message(own.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? other : new Collision { collider = other });
-					Engine.Message(other.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? own : new Collision { collider = own });
 				}
 			}
-			foreach(var (own, other) in contacts.Where(p => !now.Contains(p) && (p.own.isTrigger || p.other.isTrigger)).ToList())
+			foreach(var (own, other) in now.Where(p => !contacts.Contains(p)))
+			{
+				bool trigger = own.isTrigger || other.isTrigger;
+				Engine.Message(own.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? other : new Collision { collider = other });
+				Engine.Message(other.gameObject, trigger ? "OnTriggerEnter" : "OnCollisionEnter", trigger ? own : new Collision { collider = own });
+			}
+			foreach(var (own, other) in contacts.Where(p => !now.Contains(p) && (p.own.isTrigger || p.other.isTrigger)))
 			{
 				Engine.Message(own.gameObject, "OnTriggerExit", other);
 				Engine.Message(other.gameObject, "OnTriggerExit", own);
