@@ -44,7 +44,7 @@ public class ComponentTests
 		ball.AddComponent<AHBall>().initialPosition = Make("Start", ball.transform.position).transform;
 		Engine.Frame();
 		AHPoolPrefab[] taken = { AHPool.InstantiateObject(), AHPool.InstantiateObject() };
-		Host.Run("down 640 200", "move 645 230", "move 650 260", "move 655 290", "move 660 320", "move 700 330", "move 740 330", "up 740 330", "wait 1");
+		Host.Run("down 640 200", "move 645 230", "move 650 260", "move 655 290", "move 660 320", "move 700 330", "move 740 330", "up 740 330", "wait 2");
 		Rigidbody body = ball.rigidbody;
 		Vector3 v0 = body.velocity;
 		Assert.True(Vector3.Dot(v0, Vector3.forward) > 1f && body.angularVelocity.magnitude > 1f);

@@ -16,7 +16,7 @@ public class TrainingTests
 		Assert.Equal(spot, ball.position);
 		foreach(var (x, y, next, clip) in new[] { (690, 266, "left side", "handFlickLeft"), (590, 266, "top", "handFlickTop"), (640, 300, "bottom", "handFlickBottom") })
 		{
-			Host.Run($"down {x} {y}", $"move {x} {y}", "move 640 500", "up 640 500", "wait 1");
+			Host.Run($"down {x} {y}", $"move {x} {y}", "move 640 500", "up 640 500", "wait 2");
 			Assert.NotEqual(spot, ball.position);
 			Host.Until(() => Host.Text("FlickLabel").StartsWith("Good try"), 300);
 			Host.Run("wait 362");
