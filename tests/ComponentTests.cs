@@ -5,9 +5,15 @@ using Xunit;
 
 public class ComponentTests
 {
-	static GameObject Make(string name, Vector3 position)
+	/// <summary>A scene with nothing in it, for a test to set up as a scene would.</summary>
+	static void Empty()
 	{
 		Engine.scenes["Empty"] = () => { };
+		Engine.LoadLevel("Empty");
+	}
+
+	static GameObject Make(string name, Vector3 position)
+	{
 		GameObject go = new GameObject(name);
 		go.transform.position = position;
 		return go;
@@ -15,8 +21,7 @@ public class ComponentTests
 
 	static AHPool Pool(int max)
 	{
-		Engine.scenes["Empty"] = () => { };
-		Engine.LoadLevel("Empty");
+		Empty();
 		AHPool pool = Make("Pool", Vector3.zero).AddComponent<AHPool>();
 		pool.max = max;
 		pool.prefab = Make("Prefab", Vector3.zero);
@@ -76,7 +81,7 @@ public class ComponentTests
 	[Fact]
 	public void FallingTestsStopTheirTimersOnLandingOrCollision()
 	{
-		Engine.LoadLevel("Empty");
+		Empty();
 		GravityTest free = Make("Free", Vector3.up).AddComponent<GravityTest>();
 		GravityTest hit = Make("Hit", Vector3.up * 10).AddComponent<GravityTest>();
 		hit.gameObject.AddComponent<BoxCollider>();
@@ -96,7 +101,7 @@ public class ComponentTests
 	[Fact]
 	public void TestAnimMoveRunsAlongZAndAYDebugPathLeavesCubes()
 	{
-		Engine.LoadLevel("Empty");
+		Empty();
 		GameObject mover = Make("Mover", new Vector3(1, 2, 3));
 		mover.AddComponent<TestAnimMove>();
 		Make("Path", new Vector3(4, 5, 6)).AddComponent<AYDebugPath>();
@@ -110,7 +115,7 @@ public class ComponentTests
 	[Fact]
 	public void BallControlTurnsTheHighlightToTheHoveredRow()
 	{
-		Engine.LoadLevel("Empty");
+		Empty();
 		BallControl control = Make("Control", Vector3.zero).AddComponent<BallControl>();
 		control.highLight = Make("HighLight", Vector3.zero);
 		GameObject row = Make("Row", Vector3.zero);
