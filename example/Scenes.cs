@@ -184,7 +184,7 @@ public static class Scenes
 		gardien.cameraPos = camera.transform;
 		gardien.animationOffSets = reach.Select((z, i) => Make("DiveOffset" + i, Vector3.forward * z, keeper.transform).transform).ToArray();
 		Clips(gardien.gameObject, "Rzone01_0", "Rzone02_0", "Rzone03_0", "Rzone04_0", "Lzone01_0", "Lzone02_0", "Lzone03_0", "Lzone04_0",
-			"Rzone00-down_0", "Rzone00-up_0", "Rzone-Middle", "Rzone00-nice-up", "idle02", "Lzone01");
+			"Rzone00-down_0", "Rzone00-up_0", "Rzone-Middle", "Rzone00-nice-up", "idle02");
 		Box("KeeperCollider", new Vector3(0.4f, 0.95f, 0), new Vector3(0.4f, 1.9f, 0.8f), false, 0, keeper.transform).tag = "KeeperCollider";
 
 		AHShootCamera follow = With<AHShootCamera>(camera.gameObject);

@@ -64,7 +64,9 @@ public class AHBall : MonoBehaviour
 			ballDirection = Vector3.zero;
 			// The first entry is the press point; every later entry is a per-frame delta, which is
 			// why the debug drawing starts at index 1.
+			directions.Clear();
 			directions.Add(worldPos);
+			lastmousePosition = worldPos;
 		}
 		else if(Input.GetMouseButton(0))
 		{

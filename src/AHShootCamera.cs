@@ -27,9 +27,9 @@ public class AHShootCamera : MonoBehaviour
 	void Update ()
 	{
 		
-		// Sources are muted while soundOff is false, its starting value, and unmuted after an odd
+		// Sources play while soundOff is false, its starting value, and are muted after an odd
 		// number of OnActivate calls.
-		if(soundOff == true)
+		if(soundOff == false)
 		{
 			sd1.mute = false;
 			sd2.mute = false;

@@ -26,7 +26,7 @@ public class AHShootTimeAttack : MonoBehaviour {
 		AHShootBall.Instance.RegisterOnGoal(GoalCallBack);
 		timer.gameObject.SetActive(true);
 		time = 45f;
-		timer.text = "60:00";
+		timer.text = TimeToString();
 	}
 	
 	// Update is called once per frame

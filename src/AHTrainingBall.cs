@@ -97,6 +97,8 @@ public class AHTrainingBall : MonoBehaviour {
 			pathPoints.Add(screenPoint);
 			minima=screenPoint;
 			maxima = screenPoint;
+			if(isShooting)
+				ResetSameBall();
 			isCollidingBall = false;
 			isShooting = false;
 

@@ -111,7 +111,7 @@ public class Gardien: MonoBehaviour {
 	/// </summary>
 	public void BallCheck(float bY,float bZ,float ts){
 
-	    transform.parent.transform.position = initialPosition;
+	    transform.parent.transform.localPosition = initialPosition;
 		ballCheck = true;
 		ballZ = bZ;
 		ballY = bY;
@@ -294,7 +294,7 @@ if(currenttime < timeShoot)
 		   animationTimes.Add(item,animation[item].clip.length);
 		}
 
-		Debug.Log("Lzone01 "+animation["Lzone01"].clip.length);
+		Debug.Log("Lzone01 "+animation["Lzone01_0"].clip.length);
 		
 		initialPosition = transform.parent.transform.localPosition;
 		updateFunction = UpdateGame;

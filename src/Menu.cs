@@ -89,7 +89,7 @@ public class Menu : MonoBehaviour {
 	
 	void GotoTraining()
 	{
-		currentScreen.transform.position = Vector3.right*1024;
+		currentScreen.transform.position = Vector3.right*2048;
 		currentScreen = loadingScreen;
 		currentScreen.transform.position = Vector3.zero;
 		Application.LoadLevel("Training");

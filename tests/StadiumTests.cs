@@ -63,9 +63,11 @@ public class StadiumTests
 	{
 		Play();
 		Transform keeper = Host.Find("Keeper").transform;
+		keeper.parent = new GameObject("Goal").transform;
+		keeper.parent.position = Vector3.right * 3;
 		Gardien.Instance.BallCheck(1f, 7f, 0.8f);
 		Host.Run("wait 60");
-		Assert.Equal(new Vector3(-52, 0, 0), keeper.position);
+		Assert.Equal(new Vector3(-52, 0, 0), keeper.localPosition);
 		Gardien.Instance.ResetKeeper();
 		Gardien.Instance.BallCheck(1f, -2f, 0.8f);
 		Host.Run("wait 60");
@@ -159,9 +161,9 @@ public class StadiumTests
 	{
 		Play();
 		AudioSource crowd = Host.Get<AudioSource>("Crowd");
-		Assert.True(crowd.mute);
-		Host.Run("send Main Camera OnActivate");
 		Assert.False(crowd.mute);
+		Host.Run("send Main Camera OnActivate");
+		Assert.True(crowd.mute);
 		Transform camera = Host.Find("Main Camera").transform;
 		float height = camera.position.y;
 		Host.Swipe(goalX, goalY);

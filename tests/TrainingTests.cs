@@ -31,5 +31,11 @@ public class TrainingTests
 		Assert.NotEqual(spot, ball.position);
 		Host.Run("wait 20");
 		Assert.Equal(spot, ball.position);
+		Host.Run("down 0 0", "move 590 266", "move 1280 10", "up 1280 10", "wait 600");
+		Assert.True(ball.position.z > 20);
+		Host.Run("down 640 266", "move 640 266");
+		Assert.Equal(spot, ball.position);
+		Host.Run("move 640 500", "up 640 500", "wait 2");
+		Assert.NotEqual(spot, ball.position);
 	}
 }
