@@ -22,19 +22,15 @@ public class AHPhysic
 	{
 		float tB, tC;
 		float gravity = 2.0f * -Physics.gravity.y;
-		// dA coordinates: c
-		var cx = go.transform.position.x;
-		var cy = go.transform.position.y;
-		var cz = go.transform.position.z;
-		// dC coordinates: d
-		var dx = h;
-		var dy = target.x;
-		var dz = target.y;
-		var dh = target.z;
-		// Compute the time it would take the projectile to go from A to B
-		tB = Mathf.Sqrt(Mathf.Abs(dx - cy) / gravity);
-		// Compute the time it would take the projectile to go from C to E
-		tC = Mathf.Sqrt(Mathf.Abs(dx - dz) / gravity);
+		// Start coordinates
+		var startY = go.transform.position.y;
+		// Apex height and target height
+		var apexY = h;
+		var targetY = target.y;
+		// Compute the time it would take the projectile to go from the start up to the apex
+		tB = Mathf.Sqrt(Mathf.Abs(apexY - startY) / gravity);
+		// Compute the time it would take the projectile to go from the apex down to the target
+		tC = Mathf.Sqrt(Mathf.Abs(apexY - targetY) / gravity);
 		return tB + tC;
 	}
 
@@ -46,24 +42,24 @@ public class AHPhysic
 	{
 		AHProjectile output = new AHProjectile();
 		float gravity = 2.0f * -Physics.gravity.y;
-		// dA coordinates: c
-		var cx = go.transform.position.x;
-		var cy = go.transform.position.y;
-		var cz = go.transform.position.z;
-		// dC coordinates: d
-		var dx = h;
-		var dy = target.x;
-		var dz = target.y;
-		var dh = target.z;
-		// Compute the time it would take the projectile to go from A to B
-		var tB = Mathf.Sqrt(Mathf.Abs(dx - cy) / gravity);
-		// Compute the time it would take the projectile to go from C to E
-		var tC = Mathf.Sqrt(Mathf.Abs(dx - dz) / gravity);
+		// Start coordinates
+		var startX = go.transform.position.x;
+		var startY = go.transform.position.y;
+		var startZ = go.transform.position.z;
+		// Apex height and target coordinates
+		var apexY = h;
+		var targetX = target.x;
+		var targetY = target.y;
+		var targetZ = target.z;
+		// Compute the time it would take the projectile to go from the start up to the apex
+		var tB = Mathf.Sqrt(Mathf.Abs(apexY - startY) / gravity);
+		// Compute the time it would take the projectile to go from the apex down to the target
+		var tC = Mathf.Sqrt(Mathf.Abs(apexY - targetY) / gravity);
 		// Determine the x component of velocity
-		var vx = 0.5f * (dy - cx) / (tB + tC);
-		//  Compute the velocity needed to get from A to D (goingUp or goingDown)
-		var vy = Mathf.Sqrt(gravity * Mathf.Abs(dx - cy)) * Mathf.Sign(dx - cy);
-		var vz = 0.5f * (dh - cz) / (tB + tC);
+		var vx = 0.5f * (targetX - startX) / (tB + tC);
+		// Compute the vertical velocity needed to reach the apex (going up or down)
+		var vy = Mathf.Sqrt(gravity * Mathf.Abs(apexY - startY)) * Mathf.Sign(apexY - startY);
+		var vz = 0.5f * (targetZ - startZ) / (tB + tC);
 		
 		output.velocity = new Vector3(vx,vy,vz);
 		output.tB = tB;
