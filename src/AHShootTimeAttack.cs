@@ -13,12 +13,12 @@ public class AHShootTimeAttack : MonoBehaviour {
 	/// Whole seconds go before the colon and hundredths after, so 12.34 becomes "12:34".
 	/// </summary>
 	string TimeToString(){
-		int min = (int)time;
-	    int sec=(int)((time-min)*100);
-		if(sec<0){
-			sec=0;
+		int seconds = (int)time;
+	    int hundredths=(int)((time-seconds)*100);
+		if(hundredths<0){
+			hundredths=0;
 		}
-		return min.ToString("D2")+":"+sec.ToString("D2");
+		return seconds.ToString("D2")+":"+hundredths.ToString("D2");
 	}
 
 	// Use this for initialization
