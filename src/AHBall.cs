@@ -60,21 +60,19 @@ public class AHBall : MonoBehaviour
 		if(Input.GetMouseButtonDown(0))
 		{
 			Vector3 mousePosition =  new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1);
-			Vector3 worldPos = mousePosition;
 			ballDirection = Vector3.zero;
 			// The first entry is the press point; every later entry is a per-frame delta, which is
 			// why the debug drawing starts at index 1.
 			directions.Clear();
-			directions.Add(worldPos);
-			lastmousePosition = worldPos;
+			directions.Add(mousePosition);
+			lastmousePosition = mousePosition;
 		}
 		else if(Input.GetMouseButton(0))
 		{
 			int count = directions.Count-1;
 			Vector3 mousePosition =  new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1);
-			Vector3 worldPos = mousePosition;
 			Vector3 outputPos;
-			Vector3 mouseVector = worldPos-lastmousePosition;
+			Vector3 mouseVector = mousePosition-lastmousePosition;
 			
 			// Frames with no real movement add nothing.
 			if(mouseVector.magnitude>0.01f)
@@ -103,7 +101,7 @@ public class AHBall : MonoBehaviour
 				}
 				
 				directions.Add(mouseVector);
-				lastmousePosition = worldPos;
+				lastmousePosition = mousePosition;
 			}
 		}
 		else if(Input.GetMouseButtonUp(0))

@@ -205,7 +205,6 @@ public class AHShootBall : MonoBehaviour
 				{
 					if (hit.collider == this.collider || hit.collider == inputCollider.collider)
 					{
-						SphereCollider collider = inputCollider.collider as SphereCollider;
 						Vector3 dirCol = (hit.point-transform.position);
 						{
 							isCollidingBall = true;
@@ -250,11 +249,7 @@ public class AHShootBall : MonoBehaviour
 					if(dif.y>0.05f ||( dif.y<=0.05f && Mathf.Abs(dif.x)>0.85f))
 					{
 						dif.Normalize();
-						float min = 0.05f;
-						float max = 0.005f;
-						float inter = dif.y;
 						float dirX = dif.x;
-						float localZ = 0.5f;
 						// Lift grows with swipe length. Forward force grows with sqrt(length ×
 						// keeper distance), e.g. length 0.5, shootForce 20 and dif.y 0.8 give
 						// localX ≈ 0.16 + 0.2 + 1.28 = 1.64 and localY = 0.29.
@@ -286,7 +281,6 @@ public class AHShootBall : MonoBehaviour
 			{
 				if(sBall.indexGoalSimData!=-1)
 				{
-					float x = sBall.path[sBall.indexGoalSimData].position.x;
 					float y = sBall.path[sBall.indexGoalSimData].position.y;
 					float z = sBall.path[sBall.indexGoalSimData].position.z;
 					float time = sBall.path[sBall.indexGoalSimData].time;

@@ -13,9 +13,8 @@ public class AHShootWall : MonoBehaviour {
 	/// </summary>
 	public void SetDifficulty(int difficulty)
 	{
-	    int nbPlayer = difficulty;
     	List<int> indexPlayers = new List<int>();
-		for(int i=0;i<nbPlayer;++i)
+		for(int i=0;i<difficulty;++i)
 		{
 			indexPlayers.Add(Random.Range(0,players.Length));
 		}

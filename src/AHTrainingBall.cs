@@ -190,7 +190,6 @@ public class AHTrainingBall : MonoBehaviour {
 				if(deltaFlick.y > 0.15f || (deltaFlick.y<=0.15f && Mathf.Abs(deltaFlick.x)>0.85f) ){ 
 						Debug.Log("************** "+deltaFlick.ToString());
 						deltaFlick.Normalize();
-						float upFactor = 0.005f;
 						float sideFactor = deltaFlick.x;
 						float upForce = 0.15f + (maxima-minima).magnitude*0.1f;
 						float forwardForce = Mathf.Sqrt((maxima-minima).magnitude)*shootForce*0.05f+0.2f+deltaFlick.y*2;

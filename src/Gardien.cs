@@ -265,8 +265,6 @@ void UpdateGame(){
 	currenttime += Time.deltaTime/Time.timeScale;
 
 		Vector3 direction = (movingPosition-initialPosition).normalized;
-		
-		Vector3 temptPos = initialPosition + direction*(movingPosition-initialPosition).magnitude*timeFactor;
 
 if(currenttime < timeShoot)
 {
