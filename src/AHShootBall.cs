@@ -188,11 +188,11 @@ public class AHShootBall : MonoBehaviour
 				Vector3 mousePosition =  new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1f);
 				// Viewport coordinates run from 0 to 1, so the swipe thresholds below do not
 				// depend on screen size.
-				Vector3 worldPos = Camera.main.ScreenToViewportPoint(mousePosition);
+				Vector3 viewportPos = Camera.main.ScreenToViewportPoint(mousePosition);
 				pathPoints.Clear();
-				pathPoints.Add(worldPos);
-				minima = worldPos;
-				maxima = worldPos;
+				pathPoints.Add(viewportPos);
+				minima = viewportPos;
+				maxima = viewportPos;
 				maxDeviation = Vector3.Dot(minima.normalized,maxima.normalized);
 				isCollidingBall = false;
 				isShooting = false;
@@ -220,16 +220,16 @@ public class AHShootBall : MonoBehaviour
 				if(isCollidingBall)
 				{
 					Vector3 mousePosition =  new Vector3(Input.mousePosition.x, Input.mousePosition.y, 1f);
-					Vector3 worldPos = Camera.main.ScreenToViewportPoint(mousePosition);
+					Vector3 viewportPos = Camera.main.ScreenToViewportPoint(mousePosition);
 					
-					pathPoints.Add(worldPos);
+					pathPoints.Add(viewportPos);
 					// minima stays at the press point; maxima follows the highest point of the
 					// swipe.
-					if(worldPos.y>minima.y)
+					if(viewportPos.y>minima.y)
 					{
-						if(worldPos.y>maxima.y)
+						if(viewportPos.y>maxima.y)
 						{
-							maxima = worldPos;
+							maxima = viewportPos;
 						}
 					}
 					// Cosine between the press point and the top point as vectors from the
