@@ -267,8 +267,8 @@ public class AHTrainingBall : MonoBehaviour {
 	void FixedUpdate(){
 	   if(isShooting)
 	   {
-		  float ECart = 0.0023f;
-		  Vector3 force = Vector3.Cross(rigidbody.angularVelocity, rigidbody.velocity)*ECart;
+		  float maxTorque = 0.0023f;
+		  Vector3 force = Vector3.Cross(rigidbody.angularVelocity, rigidbody.velocity)*maxTorque;
 		  rigidbody.AddForce(force*10f);
 
 		}
