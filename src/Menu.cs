@@ -48,7 +48,7 @@ public class Menu : MonoBehaviour {
 	
 	void GotoKickOffScreen()
 	{
-		ShowStarappAds();
+		ShowStartAppAds();
 		currentScreen.transform.position = Vector3.right*2048;
 		currentScreen = kickOffScreen;
 		currentScreen.transform.position = Vector3.zero;
@@ -120,7 +120,7 @@ public class Menu : MonoBehaviour {
 	/// <summary>
 	/// Shows the loaded ad, then loads the next one for the following call.
 	/// </summary>
-	void ShowStarappAds()
+	void ShowStartAppAds()
 	{
 		StartApp.StartAppWrapper.showAd();
 		StartApp.StartAppWrapper.loadAd();
