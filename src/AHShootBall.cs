@@ -63,12 +63,12 @@ public class AHShootBall : MonoBehaviour
 	Vector3 dir = Vector3.one;
 	Vector3 ballDirection = Vector3.one;
 	Transform players;
-	public System.Collections.Generic.List<Transform> Initial20m = new List<Transform>();
-	public System.Collections.Generic.List<Transform> Initial22m = new List<Transform>();
-	public System.Collections.Generic.List<Transform> Initial26m = new List<Transform>();
-	public System.Collections.Generic.List<Transform> Initial30m = new List<Transform>();
-	public System.Collections.Generic.List<Transform> Players = new List<Transform>();
-	System.Collections.Generic.List<System.Collections.Generic.List<Transform>> InitialPositions = new List<System.Collections.Generic.List<Transform>>();
+	public List<Transform> Initial20m = new List<Transform>();
+	public List<Transform> Initial22m = new List<Transform>();
+	public List<Transform> Initial26m = new List<Transform>();
+	public List<Transform> Initial30m = new List<Transform>();
+	public List<Transform> Players = new List<Transform>();
+	List<List<Transform>> InitialPositions = new List<List<Transform>>();
 	int indexDistance;
 	int indexAngle;
 	int indexPlayers;
